@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Security.Principal;
+using System.Threading;
+using System.Runtime.Remoting.Channels.Ipc;
+using System.Runtime.Remoting.Lifetime;
+
+namespace LanveZa
+{
+    class IPCManager
+    {
+		static IChannel channel;
+		static Mutex mutex;
+
+		public static void LunchAsEach<T>(string channelName, string dataName, Action<T> server, Action<T> client) where T : MarshalByRefObject, new()
+        {
+			// The mutex name includes the user, so each user session gets its own server; the
+			// first process to own it becomes the server.
+			var m = mutex = new Mutex(false, channelName + dataName + Environment.UserName);
+            try
+            {
+                if (mutex.WaitOne(0, false))
+                {
+					channel = new IpcServerChannel(channelName + Environment.UserName);
+					ChannelServices.RegisterChannel(channel, true);
+                    RemotingConfiguration.RegisterWellKnownServiceType(typeof(T), dataName, WellKnownObjectMode.Singleton);
+					T t = new T();
+					RemotingServices.Marshal(t, dataName, typeof(T));
+					// server runs while the channel stays registered, so it must block for as long
+					// as requests should be accepted.
+					server(t);
+					ChannelServices.UnregisterChannel(channel);
+				}
+                else
+                {
+					string uri = string.Format("ipc://{0}/{1}", channelName + Environment.UserName, dataName);
+					channel = new IpcClientChannel();
+					ChannelServices.RegisterChannel(channel, true);
+                    // After registering the client type, new T() creates a proxy to the server's
+                    // singleton rather than a local object.
+                    RemotingConfiguration.RegisterWellKnownClientType(typeof(T), uri);
+					T t = new T();
+					client(t);
+					ChannelServices.UnregisterChannel(channel);
+				}
+            }
+            finally
+            {
+                m.Dispose();
+            }
+        }
+    }
+}
