@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Security.Principal;
@@ -20,11 +21,20 @@ namespace LanveZa
 			var m = mutex = new Mutex(false, channelName + dataName + Environment.UserName);
             try
             {
+				IpcServerChannel serverChannel = null;
                 if (mutex.WaitOne(0, false))
                 {
-					channel = new IpcServerChannel(channelName + Environment.UserName);
-					ChannelServices.RegisterChannel(channel, true);
-                    RemotingConfiguration.RegisterWellKnownServiceType(typeof(T), dataName, WellKnownObjectMode.Singleton);
+					// Mono grants a named mutex to every process, so a channel name that is
+					// already taken tells that a server runs.
+					try { serverChannel = new IpcServerChannel(channelName + Environment.UserName); }
+					catch (TargetInvocationException) { }
+				}
+                if (serverChannel != null)
+                {
+					channel = serverChannel;
+					// IPC channels are securable on .NET Framework, not on Mono.
+					ChannelServices.RegisterChannel(channel, channel is ISecurableChannel);
+					// Marshal alone publishes t at dataName.
 					T t = new T();
 					RemotingServices.Marshal(t, dataName, typeof(T));
 					// server runs while the channel stays registered, so it must block for as long
@@ -36,7 +46,7 @@ namespace LanveZa
                 {
 					string uri = string.Format("ipc://{0}/{1}", channelName + Environment.UserName, dataName);
 					channel = new IpcClientChannel();
-					ChannelServices.RegisterChannel(channel, true);
+					ChannelServices.RegisterChannel(channel, channel is ISecurableChannel);
                     // After registering the client type, new T() creates a proxy to the server's
                     // singleton rather than a local object.
                     RemotingConfiguration.RegisterWellKnownClientType(typeof(T), uri);
