@@ -68,16 +68,16 @@ namespace LanveZa
                 //表示データを読み込む
                 nasPool = FactoryWithXML<NASPool>.Load(xmlPath);
             }
-            // Share-link history is not loaded; the pool always starts empty.
-            sharedLinkPool = new SharedLinkPool();
+            sharedLinkPool = FactoryWithXML<SharedLinkPool>.Load(sharedLinkHistPath);
             return true;
         }
 
         public bool SaveSettings()
         {
 
-            // Session IDs are blanked before saving so only user names reach the XML file; this
-            // also clears them in memory.
+            // Session IDs are blanked before saving so only user names reach the XML file; the
+            // sessions in memory are put back afterwards.
+            var sessions = new Dictionary<NAS, Dictionary<string, string>>();
             foreach (var item in nasPool.Data)
             {
                 var huga = new List<string>();
@@ -85,7 +85,8 @@ namespace LanveZa
                 {
                     huga.Add(item2.Key);
                 }
-                item.Value.userInfoTable.Clear();
+                sessions[item.Value] = item.Value.userInfoTable;
+                item.Value.userInfoTable = new Dictionary<string, string>();
                 foreach (var item2 in huga)
                 {
                     item.Value.userInfoTable.Add(item2, "");
@@ -93,6 +94,11 @@ namespace LanveZa
             }
 
             FactoryWithXML<NASPool>.Save(xmlPath, nasPool);
+            foreach (var session in sessions)
+            {
+                session.Key.userInfoTable = session.Value;
+            }
+            FactoryWithXML<SharedLinkPool>.Save(sharedLinkHistPath, sharedLinkPool);
 
             return true;
         }
@@ -130,9 +136,8 @@ namespace LanveZa
                 // share.
                 folder = fullPath.Replace(@"\\" + host +  @"\", "");
                 var folderTemp = regex.Match(folder);
-                // Replace removes every occurrence, so a later path segment spelled like the share
-                // name with a trailing backslash is stripped as well.
-                file = folder.Replace(folderTemp.Value, "");
+                // Only the leading share name goes; a later segment spelled like it stays.
+                file = folder.Substring(folderTemp.Value.Length);
                 folder = folderTemp.Value.Replace(@"\", "");
                 ret = true;
             }
@@ -450,7 +455,16 @@ namespace LanveZa
                         string scPath = Path.Combine(sharedFoldersPath, folder.Key + ".lnk");
                         string dstPath = Path.Combine(@"\\" + item.Value.hostName + @"\" + folder.Key);
 
-                        CreateSC(scPath, dstPath);
+                        // A shortcut that cannot be made (no Shell COM object under Mono) is
+                        // logged, and the others and the save still run.
+                        try
+                        {
+                            CreateSC(scPath, dstPath);
+                        }
+                        catch (Exception e)
+                        {
+                            EventLog.WriteError(e);
+                        }
                     }
                 }
                 GetInstance.SaveSettings();

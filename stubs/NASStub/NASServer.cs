@@ -19,6 +19,11 @@ namespace NASStub
         public Dictionary<string, string> Accounts = new Dictionary<string, string>();
         // shares that sync with Dropbox; null: every share
         public HashSet<string> SyncShares = null;
+        // shares whose Dropbox sync is set up but stopped: TestConnect says available,
+        // GetShareUrl answers that sync is unavailable
+        public HashSet<string> StoppedShares = new HashSet<string>();
+        // a file changed less than this many seconds ago is not uploaded yet
+        public int UploadDelay = 0;
         public string SerialNumber = "STUB0001";
         public bool SerialAfterLogin = false;
     }
@@ -172,10 +177,11 @@ namespace NASStub
 
         JObject ShareUrl(string share, string filePath)
         {
-            if (!Syncs(share))
+            if (!Syncs(share) || settings.StoppedShares.Contains(share))
                 throw new RpcError(-32003, "Dropbox sync unavailable", "Sync unavailable: " + share);
             filePath = (filePath ?? "").TrimStart('/');
-            if (!File.Exists(Path.Combine(settings.ShareRoot, share, filePath)))
+            var local = Path.Combine(settings.ShareRoot, share, filePath);
+            if (!File.Exists(local) || File.GetLastWriteTimeUtc(local) > DateTime.UtcNow.AddSeconds(-settings.UploadDelay))
                 throw new RpcError(-32004, "File not in Dropbox", "Upload pending: " + filePath);
             return new JObject { ["share_url"] = "https://dropbox.example/s/" + Uri.EscapeDataString(share) + "/" + string.Join("/", filePath.Split('/').Select(Uri.EscapeDataString)) };
         }

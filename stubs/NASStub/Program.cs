@@ -1,6 +1,6 @@
 // Starts the NAS stand-in (see NASServer.cs) until it is stopped (Ctrl+C).
 // NASStub.exe [--port 80] [--root /localhost] [--account user:password]... [--sync share,share]
-//             [--serial STUB0001] [--serial-after-login]
+//             [--stopped share,share] [--upload-delay seconds] [--serial STUB0001] [--serial-after-login]
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -23,6 +23,8 @@ namespace NASStub
                         settings.Accounts[pair[0]] = pair.Length > 1 ? pair[1] : "";
                         break;
                     case "--sync": settings.SyncShares = new HashSet<string>(args[++i].Split(',')); break;
+                    case "--stopped": settings.StoppedShares = new HashSet<string>(args[++i].Split(',')); break;
+                    case "--upload-delay": settings.UploadDelay = int.Parse(args[++i]); break;
                     case "--serial": settings.SerialNumber = args[++i]; break;
                     case "--serial-after-login": settings.SerialAfterLogin = true; break;
                     default:
