@@ -54,7 +54,7 @@ namespace LanveZaTests
             {
                 tray.Show();
                 tray.OnSharedLinkCreated(@"\\localhost\docs\a.txt", Model.ModelResult.Success, "https://dropbox.example/s/docs/a.txt");
-                TrayTests.LetTheBalloonClose();
+                TrayTests.Close(tray);
             }
 
             Model.GetInstance.SaveSettings();

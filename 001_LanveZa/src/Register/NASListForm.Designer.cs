@@ -163,18 +163,26 @@ namespace LanveZa.Register
             this.userHeader.Text = Properties.Resources.TextUserName;
 
             // バージョン識別用のメニューを追加
-            var sysMenu = NativeMethods.GetSystemMenu(this.Handle, 0);
-            var menuSeparator = new NativeMethods.MENUITEMINFO();
-            menuSeparator.cbSize = (uint)Marshal.SizeOf(menuSeparator);
-            menuSeparator.fMask = MIIM_FTYPE;
-            menuSeparator.fType = MF_SEPARATOR;
-            NativeMethods.InsertMenuItem(sysMenu, 5, true, ref menuSeparator);
-            var versionIdInfo = new NativeMethods.MENUITEMINFO();
-            versionIdInfo.cbSize = (uint)Marshal.SizeOf(versionIdInfo);
-            versionIdInfo.fMask = MIIM_STRING | MIIM_ID;
-            versionIdInfo.wID = MF_VER_ID1;
-            versionIdInfo.dwTypeData = Properties.Resources.TextVersionInfo;
-            NativeMethods.InsertMenuItem(sysMenu, 6, true, ref versionIdInfo);
+            try
+            {
+                var sysMenu = NativeMethods.GetSystemMenu(this.Handle, 0);
+                var menuSeparator = new NativeMethods.MENUITEMINFO();
+                menuSeparator.cbSize = (uint)Marshal.SizeOf(menuSeparator);
+                menuSeparator.fMask = MIIM_FTYPE;
+                menuSeparator.fType = MF_SEPARATOR;
+                NativeMethods.InsertMenuItem(sysMenu, 5, true, ref menuSeparator);
+                var versionIdInfo = new NativeMethods.MENUITEMINFO();
+                versionIdInfo.cbSize = (uint)Marshal.SizeOf(versionIdInfo);
+                versionIdInfo.fMask = MIIM_STRING | MIIM_ID;
+                versionIdInfo.wID = MF_VER_ID1;
+                versionIdInfo.dwTypeData = Properties.Resources.TextVersionInfo;
+                NativeMethods.InsertMenuItem(sysMenu, 6, true, ref versionIdInfo);
+            }
+            catch (EntryPointNotFoundException ex)
+            {
+                // Mono has no user32: the list works without the system-menu item.
+                EventLog.WriteError(ex);
+            }
         }
 
 
