@@ -485,7 +485,7 @@ namespace LanveZa
             try
             {
                 UpdateSharedFoldersSC();
-                System.Diagnostics.Process.Start(sharedFoldersPath);
+                Util.ShellOpen(sharedFoldersPath);
             }
             catch(Exception e)
             {

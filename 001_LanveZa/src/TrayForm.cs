@@ -248,7 +248,7 @@ namespace LanveZa
         targetUrl = targetUrl.Replace(@"{version}", versionstring);
         targetUrl = targetUrl.Replace(@"{language}", culture.TwoLetterISOLanguageName);
 
-        System.Diagnostics.Process.Start(targetUrl);
+        Util.ShellOpen(targetUrl);
       }
       catch (Exception ex)
       {

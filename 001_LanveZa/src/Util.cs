@@ -49,6 +49,22 @@ namespace LanveZa
     }
 
     /// <summary>
+    /// Opens a URL or a folder through the shell. Where the runtime cannot (Mono has no shell
+    /// execute), xdg-open gets it, its backslashes turned into slashes.
+    /// </summary>
+    public static void ShellOpen(string target)
+    {
+      try
+      {
+        System.Diagnostics.Process.Start(target);
+      }
+      catch (System.ComponentModel.Win32Exception)
+      {
+        System.Diagnostics.Process.Start("xdg-open", "\"" + target.Replace(@"\", "/") + "\"");
+      }
+    }
+
+    /// <summary>
     /// バージョン定義ファイルのバージョン文字列を取得
     /// 
     /// </summary>
