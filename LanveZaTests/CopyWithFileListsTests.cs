@@ -10,7 +10,7 @@ namespace LanveZaTests
     // from the exe's folder.
     public class CopyWithFileListsTests
     {
-        readonly string folder = Path.GetDirectoryName(new Uri(typeof(CopyWithFileListsTests).Assembly.CodeBase).LocalPath);
+        readonly string folder = AppDomain.CurrentDomain.BaseDirectory;
 
         string Run(string arguments)
         {

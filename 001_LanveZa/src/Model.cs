@@ -80,16 +80,11 @@ namespace LanveZa
             var sessions = new Dictionary<NAS, Dictionary<string, string>>();
             foreach (var item in nasPool.Data)
             {
-                var huga = new List<string>();
-                foreach (var item2 in item.Value.userInfoTable)
-                {
-                    huga.Add(item2.Key);
-                }
                 sessions[item.Value] = item.Value.userInfoTable;
                 item.Value.userInfoTable = new Dictionary<string, string>();
-                foreach (var item2 in huga)
+                foreach (var item2 in sessions[item.Value])
                 {
-                    item.Value.userInfoTable.Add(item2, "");
+                    item.Value.userInfoTable.Add(item2.Key, "");
                 }
             }
 
