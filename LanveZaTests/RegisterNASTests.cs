@@ -1,4 +1,8 @@
+using System.ComponentModel;
+using System.Reflection;
+using System.Windows.Forms;
 using LanveZa;
+using LanveZa.Register;
 using Xunit;
 
 namespace LanveZaTests
@@ -33,6 +37,23 @@ namespace LanveZaTests
             {
                 Assert.Equal(Model.ModelResult.Failed_INVALID_USER_ACCOUNT, ModelCalls.Register(nas.Host, "docs", "alice", "wrong").Item1);
                 Assert.Empty(Model.GetInstance.nasPool.Data);
+            }
+        }
+
+        [Fact]
+        public void UserNameCheckOfTheDialogTakesHyphensAndRefusesOtherPunctuation()
+        {
+            using (var form = new NASAddForm())
+            {
+                var box = (TextBox)typeof(NASAddForm).GetField("userNameTextBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                var validating = typeof(NASAddForm).GetMethod("userNameTextBox_Validating", BindingFlags.NonPublic | BindingFlags.Instance);
+                foreach (var name in new[] { "nas-user", "nas;user", "nas<user>" })
+                {
+                    box.Text = name;
+                    var e = new CancelEventArgs();
+                    validating.Invoke(form, new object[] { box, e });
+                    Assert.Equal(name != "nas-user", e.Cancel);
+                }
             }
         }
 

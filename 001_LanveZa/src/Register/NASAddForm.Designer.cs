@@ -29,7 +29,7 @@ namespace LanveZa.Register
 
         private ErrorProvider errorProvider1 = new ErrorProvider();
         private readonly Regex folderLimit = new Regex(@"^[^_-][^!""#$\%&'()*+,./:;<=>?@[\]^`{|}~\t\n\r\x0b\x0c ]*$");
-        private readonly Regex userNameLimit = new Regex(@"^[^-_.!#&@$*^%][abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789-_.!#&@$*^%]*$");
+        private readonly Regex userNameLimit = new Regex(@"^[^-_.!#&@$*^%][abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789\-_.!#&@$*^%]*$");
         private readonly Regex passwordLimit = new Regex("^[0123456789abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ!\"#$%&'()*+,-./:;<=>?@[\\]^_`{|}~ ]*$");
 
         /// <summary>
@@ -56,6 +56,7 @@ namespace LanveZa.Register
             folderNameTextBox.Text = folderName;
             folderNameTextBox.Enabled = false;
             noDialogFlag = true;
+            cancelButton.CausesValidation = false;
         }
 
         /// <summary>
@@ -74,6 +75,7 @@ namespace LanveZa.Register
             userNameTextBox.Text = userName;
             userNameTextBox.Enabled = false;
             noDialogFlag = true;
+            cancelButton.CausesValidation = false;
         }
 
 
@@ -110,7 +112,7 @@ namespace LanveZa.Register
             Properties.Settings.Default.AddUserName = this.userNameTextBox.Text;
             Properties.Settings.Default.Save();
 
-            this.progress = new ProgressAddNASForm(Properties.Resources.CheckPelnotiaNAS);
+            var progress = this.progress = new ProgressAddNASForm(Properties.Resources.CheckPelnotiaNAS);
 
             Model.RegisterNAS(
                 hostNameTextBox.Text,
@@ -119,6 +121,8 @@ namespace LanveZa.Register
                 passwordTextBox.Text,
                 new Action<Model.ModelResult, string>(RegisterNASEventReceived));
             this.progress.ShowDialog(this);
+            // Close does not dispose a form shown modally.
+            progress.Dispose();
         }
 
         /// <summary>
