@@ -34,7 +34,11 @@ namespace LanveZa
         // The same 1024 is the buffer capacity and the length passed in characters.
         int length = 1024;
 
-        NativeMethods.WNetGetConnection(drive, uncformat, ref length);
+        // A local or unmapped drive has no connection (a non-zero result): its path stays as it is.
+        if (NativeMethods.WNetGetConnection(drive, uncformat, ref length) != 0)
+        {
+          return path;
+        }
 
         // For example, "Z:\docs\a.txt" with Z: mapped to \\nas\share becomes
         // "\\nas\share\docs\a.txt".
