@@ -41,6 +41,8 @@ namespace LanveZa
 					// as requests should be accepted.
 					server(t);
 					ChannelServices.UnregisterChannel(channel);
+					// Released before Dispose, so the next start finds the mutex free, not abandoned.
+					m.ReleaseMutex();
 				}
                 else
                 {
