@@ -445,9 +445,9 @@ namespace LanveZa
                 {
                     foreach(var folder in item.Value.folderTable)
                     {
-                        // Shortcut names come only from the share name, so equal share names on
-                        // two devices overwrite one shortcut.
-                        string scPath = Path.Combine(sharedFoldersPath, folder.Key + ".lnk");
+                        // Shortcut names carry the host too, so equal share names on two devices
+                        // get a shortcut each.
+                        string scPath = Path.Combine(sharedFoldersPath, folder.Key + " (" + item.Value.hostName + ").lnk");
                         string dstPath = Path.Combine(@"\\" + item.Value.hostName + @"\" + folder.Key);
 
                         // A shortcut that cannot be made (no Shell COM object under Mono) is
