@@ -9,15 +9,15 @@ namespace LanveZa
     {
         public static void Install()
         {
-            var subKey1 = Registry.ClassesRoot.CreateSubKey(@"*\shell");
+            using (var subKey1 = Registry.ClassesRoot.CreateSubKey(@"*\shell"))
             // The resource text is both the key name and the menu label Explorer shows for every
             // file type.
-            var subKey2 = subKey1.CreateSubKey(Properties.Resources.ContextMenuCreateSharedLink);
-            var subKey3 = subKey2.CreateSubKey(@"command");
-
-            // Quoting the executable and %1 keeps paths with spaces intact as one argument each.
-            subKey3.SetValue("", @"""" + Application.ExecutablePath + @""" ""%1""");
-            subKey3.Close();
+            using (var subKey2 = subKey1.CreateSubKey(Properties.Resources.ContextMenuCreateSharedLink))
+            using (var subKey3 = subKey2.CreateSubKey(@"command"))
+            {
+                // Quoting the executable and %1 keeps paths with spaces intact as one argument each.
+                subKey3.SetValue("", @"""" + Application.ExecutablePath + @""" ""%1""");
+            }
         }
         public static void Uninstall()
         {
