@@ -63,8 +63,8 @@ namespace CopyWithFileLists {
             var files = Directory.EnumerateFiles( srcDir );
             String filepath, afterfilepath;
             foreach( var file in files ) {
-                // A file that fails to copy is skipped silently and left out of the list, so
-                // uninstall never deletes it.
+                // A file that fails to copy is reported and left out of the list, so uninstall
+                // never deletes it.
                 try {
                     filepath = file;
                     // Mapping is plain text substitution, so every occurrence of root in the path
@@ -74,7 +74,8 @@ namespace CopyWithFileLists {
                     Directory.CreateDirectory( Path.GetDirectoryName( afterfilepath ) );
                     File.Copy( filepath, afterfilepath, true );
                     data += afterfilepath + "\r\n";
-                } catch {
+                } catch( Exception e ) {
+                    Console.WriteLine( e.Message );
                 }
             }
         }
