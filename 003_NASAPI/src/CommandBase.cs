@@ -28,8 +28,8 @@ namespace NASAPI
                 // JOSNにシリアライズ、DataContarctAttributeに対応
                 string json = JsonConvert.SerializeObject(this);
                 
-                // JOSNにシリアライズしたparams_をparamsに変更
-                return json.Replace("params_", "params");
+                // JOSNにシリアライズしたparams_をparamsに変更(キーだけ、値の中の文字列は変えない)
+                return json.Replace("\"params_\":", "\"params\":");
             }
 
             public string jsonrpc = "2.0";
@@ -114,7 +114,7 @@ namespace NASAPI
             System.Net.ServicePointManager.ServerCertificateValidationCallback -= RemoteCertificateValidationCallback;
         }
 
-        private bool RemoteCertificateValidationCallback(object sender,
+        private static bool RemoteCertificateValidationCallback(object sender,
             System.Security.Cryptography.X509Certificates.X509Certificate certificate,
             System.Security.Cryptography.X509Certificates.X509Chain chain,
             System.Net.Security.SslPolicyErrors sslPolicyErrors)
@@ -174,9 +174,11 @@ namespace NASAPI
                 {
                     if (e.Status == WebExceptionStatus.ProtocolError)
                     {
-                        var res = (HttpWebResponse)e.Response;
-                        Console.WriteLine(res.ResponseUri);
-                        Console.WriteLine("{0}:{1}", res.StatusCode, res.StatusDescription);
+                        using (var res = (HttpWebResponse)e.Response)
+                        {
+                            Console.WriteLine(res.ResponseUri);
+                            Console.WriteLine("{0}:{1}", res.StatusCode, res.StatusDescription);
+                        }
                     }
                     else
                     {
