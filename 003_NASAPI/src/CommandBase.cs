@@ -124,7 +124,7 @@ namespace NASAPI
 
         private string RequestPath(string path)
         {
-			return string.Format("http://{0}/nasapi/", path);
+			return string.Format("https://{0}/nasapi/", path);
         }
 
         // nasapiコマンドのリクエスト/レスポンス処理

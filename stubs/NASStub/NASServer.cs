@@ -1,8 +1,9 @@
-// Stand-in for the NAS device: a small HTTP server that answers the JSON-RPC requests that
-// 003_NASAPI sends to http://<host>/nasapi/. Its shares are the folders of one local folder;
+// Stand-in for the NAS device: a small HTTPS server that answers the JSON-RPC requests that
+// 003_NASAPI sends to https://<host>/nasapi/. Its shares are the folders of one local folder;
 // every answer is computed from the request and the settings below. Not the device's firmware.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -13,7 +14,7 @@ namespace NASStub
 {
     public class NASSettings
     {
-        public int Port = 80;
+        public int Port = 443;
         public string ShareRoot = "/localhost";
         // user name → password
         public Dictionary<string, string> Accounts = new Dictionary<string, string>();
@@ -44,7 +45,36 @@ namespace NASStub
         public NASServer(NASSettings settings)
         {
             this.settings = settings;
-            listener.Prefixes.Add(string.Format("http://*:{0}/nasapi/", settings.Port));
+            listener.Prefixes.Add(string.Format("https://*:{0}/nasapi/", settings.Port));
+            MakeCertificate();
+        }
+
+        // Like a device on its first start, the stand-in makes itself a self-signed certificate for
+        // localhost (with openssl). Mono's HttpListener serves https on a port with the certificate
+        // and key it finds for that port in this folder; `cert-sync --user localhost.pem` makes the
+        // user's Mono programs trust it.
+        public static readonly string CertificateFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener");
+
+        void MakeCertificate()
+        {
+            var pem = Path.Combine(CertificateFolder, "localhost.pem");
+            var key = Path.Combine(CertificateFolder, "localhost.key");
+            Directory.CreateDirectory(CertificateFolder);
+            if (!File.Exists(pem))
+                OpenSsl(string.Format("req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=localhost -addext subjectAltName=DNS:localhost -keyout \"{0}\" -out \"{1}\"", key, pem));
+            OpenSsl(string.Format("x509 -outform DER -in \"{0}\" -out \"{1}\"", pem, Path.Combine(CertificateFolder, settings.Port + ".cer")));
+            OpenSsl(string.Format("rsa -outform PVK -pvk-none -in \"{0}\" -out \"{1}\"", key, Path.Combine(CertificateFolder, settings.Port + ".pvk")));
+        }
+
+        static void OpenSsl(string arguments)
+        {
+            using (var process = Process.Start(new ProcessStartInfo("openssl", arguments) { UseShellExecute = false, RedirectStandardError = true }))
+            {
+                var error = process.StandardError.ReadToEnd();
+                process.WaitForExit();
+                if (process.ExitCode != 0)
+                    throw new InvalidOperationException("openssl " + arguments + ": " + error);
+            }
         }
 
         public void Start()

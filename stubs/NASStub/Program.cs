@@ -1,5 +1,5 @@
 // Starts the NAS stand-in (see NASServer.cs) until it is stopped (Ctrl+C).
-// NASStub.exe [--port 80] [--root /localhost] [--account user:password]... [--sync share,share]
+// NASStub.exe [--port 443] [--root /localhost] [--account user:password]... [--sync share,share]
 //             [--stopped share,share] [--upload-delay seconds] [--serial STUB0001] [--serial-after-login]
 using System;
 using System.Collections.Generic;
