@@ -14,11 +14,11 @@ namespace LanveZa
 		static IChannel channel;
 		static Mutex mutex;
 
-		public static void LunchAsEach<T>(string channelName, string dataName, Action<T> server, Action<T> client) where T : MarshalByRefObject, new()
+		public static void LaunchAsEach<T>(string channelName, string dataName, Action<T> server, Action<T> client) where T : MarshalByRefObject, new()
         {
 			// The mutex name includes the user, so each user session gets its own server; the
 			// first process to own it becomes the server.
-			var m = mutex = new Mutex(false, channelName + dataName + Environment.UserName);
+			mutex = new Mutex(false, channelName + dataName + Environment.UserName);
             try
             {
 				IpcServerChannel serverChannel = null;
@@ -42,7 +42,7 @@ namespace LanveZa
 					server(t);
 					ChannelServices.UnregisterChannel(channel);
 					// Released before Dispose, so the next start finds the mutex free, not abandoned.
-					m.ReleaseMutex();
+					mutex.ReleaseMutex();
 				}
                 else
                 {
@@ -59,7 +59,7 @@ namespace LanveZa
             }
             finally
             {
-                m.Dispose();
+                mutex.Dispose();
             }
         }
     }

@@ -141,7 +141,7 @@ namespace LanveZa
     {
       try
       {
-        IPCManager.LunchAsEach<SharedObject>(
+        IPCManager.LaunchAsEach<SharedObject>(
             Program.channelName,
             Program.dataName,
             Program.Server,
