@@ -187,16 +187,16 @@ namespace LanveZa
                 // query is the fallback.
                 if (String.IsNullOrEmpty(serial_number))
                 {
-                    var portalInfoAuthAuth = new GetPortalInfoAuthNeed();
-                    portalInfoAuthAuth.query.params_.sid = authLogin.reply.result.sid;
+                    var portalInfoAuthNeed = new GetPortalInfoAuthNeed();
+                    portalInfoAuthNeed.query.params_.sid = authLogin.reply.result.sid;
 
-                    if (!await Task.Run(() => portalInfoAuthAuth.Request(hostName, 5000)))
+                    if (!await Task.Run(() => portalInfoAuthNeed.Request(hostName, 5000)))
                     {
                         onMessage(ModelResult.Failed_NAS_NOT_FOUND, hostName);
                         return ;
                     }
 
-                    serial_number = portalInfoAuthAuth.reply.result.serial_number;
+                    serial_number = portalInfoAuthNeed.reply.result.serial_number;
                 }
 
                 var testConnect = new TestConnect();
