@@ -41,9 +41,9 @@ namespace LanveZa
         /// AppSettingFolderName is appended without a separator, so it must start with a backslash.
         /// </summary>
         static readonly string settingFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + Properties.Settings.Default.AppSettingFolderName;
-        static readonly string sharedFoldersPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + Properties.Settings.Default.AppSettingFolderName + @"\" + "SharedFolder";
-        static readonly string xmlPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + Properties.Settings.Default.AppSettingFolderName + @"\" + "modelSettings.xml";
-        static readonly string sharedLinkHistPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + Properties.Settings.Default.AppSettingFolderName + @"\" + "sharedLinkHist.xml";
+        static readonly string sharedFoldersPath = settingFolderPath + @"\SharedFolder";
+        static readonly string xmlPath = settingFolderPath + @"\modelSettings.xml";
+        static readonly string sharedLinkHistPath = settingFolderPath + @"\sharedLinkHist.xml";
         
 		private static Model mInstance;
 
@@ -236,7 +236,6 @@ namespace LanveZa
                 nas.serialNumber = serial_number;
                 nas.hostName = hostName;
                 GetInstance.nasPool.Add(nas);
-                nas = null;
                 UpdateSharedFoldersSC();
 
             }
