@@ -25,7 +25,7 @@ namespace LanveZaTests
                 Assert.Equal(Model.ModelResult.Failed_MULTIPLE_REGISTER, ModelCalls.Register(nas.Host, "docs", "alice", "secret").Item1);
 
                 Assert.True(Model.DeleteFolder("SN-42", "docs"));
-                Assert.Null(Model.GetInstance.nasPool.FindByIP(nas.Host));
+                Assert.Null(Model.GetInstance.nasPool.FindByHostName(nas.Host));
             }
         }
 

@@ -299,7 +299,7 @@ namespace LanveZa
                 try
                 {
                     
-                    var nas = GetInstance.nasPool.FindByIP(hostName);
+                    var nas = GetInstance.nasPool.FindByHostName(hostName);
                     // Loops until the host is registered with this share; the dialog is expected
                     // to add it to nasPool, and only Cancel ends the loop without a link.
                     while(nas == null || !nas.folderTable.ContainsKey(folderName))
@@ -314,7 +314,7 @@ namespace LanveZa
                                 return;
                             }
                         }
-                        nas = GetInstance.nasPool.FindByIP(hostName);
+                        nas = GetInstance.nasPool.FindByHostName(hostName);
                     }  
 
                     var userName = nas.folderTable[folderName];

@@ -20,7 +20,7 @@ namespace LanveZa.InfoPool
             return Data.TryGetValue(serial, out nas) ? nas : null;
         }
 
-        public NAS FindByIP(string hostName)
+        public NAS FindByHostName(string hostName)
         {
             return Data.Values.FirstOrDefault(nas => nas.hostName == hostName);
         }
