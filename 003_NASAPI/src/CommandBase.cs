@@ -10,7 +10,7 @@ namespace NASAPI
     // コマンド系の共通データ構造
     public interface ICommandBase
     {
-        bool Request(string targetURL, int timeout = 20000);
+        bool Request(string hostName, int timeout = 20000);
     }
     
     public class CommandBase<PARAMS, RESULT, ERROR_DATA> : ICommandBase
@@ -25,10 +25,10 @@ namespace NASAPI
 
             public string ToJson()
             {
-                // JOSNにシリアライズ、DataContarctAttributeに対応
+                // JSONにシリアライズ、DataContractAttributeに対応
                 string json = JsonConvert.SerializeObject(this);
                 
-                // JOSNにシリアライズしたparams_をparamsに変更(キーだけ、値の中の文字列は変えない)
+                // JSONにシリアライズしたparams_をparamsに変更(キーだけ、値の中の文字列は変えない)
                 return json.Replace("\"params_\":", "\"params\":");
             }
 
@@ -122,9 +122,9 @@ namespace NASAPI
             return sslPolicyErrors == System.Net.Security.SslPolicyErrors.None;
         }
 
-        private string RequestPath(string path)
+        private string RequestPath(string hostName)
         {
-			return string.Format("https://{0}/nasapi/", path);
+			return string.Format("https://{0}/nasapi/", hostName);
         }
 
         // nasapiコマンドのリクエスト/レスポンス処理
@@ -134,12 +134,12 @@ namespace NASAPI
 
             try
             {
-				string path = RequestPath(hostName);
+				string url = RequestPath(hostName);
 
                 string json = query.ToJson();
 
                 byte[] bArray = Encoding.UTF8.GetBytes(json);
-				HttpWebRequest myReq = (HttpWebRequest)WebRequest.Create(path);
+				HttpWebRequest myReq = (HttpWebRequest)WebRequest.Create(url);
 
                 WebResponse wResponse = null;
                 try
