@@ -68,12 +68,12 @@ namespace LanveZa.Register
             Action reload = () =>
             {
                 this.nasListView.Items.Clear();
-                foreach (var i in Model.GetInstance.nasPool.Data)
+                foreach (var entry in Model.GetInstance.nasPool.Data)
                 {
-                    NASAPI.NAS t = i.Value;
-                    foreach (var m in t.folderTable)
+                    NASAPI.NAS nas = entry.Value;
+                    foreach (var folder in nas.folderTable)
                     {
-                        var item = new string[] { m.Key, m.Value, t.serialNumber };
+                        var item = new string[] { folder.Key, folder.Value, nas.serialNumber };
                         this.nasListView.Items.Add(new ListViewItem(item));
                     }
                 }
@@ -84,9 +84,9 @@ namespace LanveZa.Register
                 foreach (ListViewItem item in nasListView.CheckedItems)
                 {
                     var index = item.Index;
-                    var first = nasListView.Items[index].SubItems[0].Text;  // フォルダ名
-                    var end = nasListView.Items[index].SubItems[2].Text;    // シリアル番号
-                    checkedList.Add(new Tuple<string, string>(first, end));
+                    var folderName = nasListView.Items[index].SubItems[0].Text;
+                    var serialNum = nasListView.Items[index].SubItems[2].Text;
+                    checkedList.Add(new Tuple<string, string>(folderName, serialNum));
                 }
                 reload();
                 foreach (ListViewItem item in this.nasListView.Items)
@@ -126,8 +126,8 @@ namespace LanveZa.Register
             foreach (ListViewItem item in nasListView.CheckedItems)
             {
                 var index = item.Index;
-                var first = nasListView.Items[index].SubItems[0].Text;
-                message += "\r\n" + first;
+                var folderName = nasListView.Items[index].SubItems[0].Text;
+                message += "\r\n" + folderName;
             }
             if (MessageBox.Show(this, message, Application.ProductName, MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
