@@ -4,9 +4,9 @@ using System.Reflection;
 
 namespace CopyWithFileLists {
 
-    public class MyException : Exception {
+    public class UsageException : Exception {
 
-        public MyException( String message ) : base( message ) {
+        public UsageException( String message ) : base( message ) {
         }
     }
 
@@ -15,22 +15,22 @@ namespace CopyWithFileLists {
         static void Main( String[] args ) {
             try {
                 if( args.Length < 1 )
-                    throw new MyException( "Invalid Arguments" );
+                    throw new UsageException( "Invalid Arguments" );
                 switch( args[ 0 ].ToLower() ) {
                     case "/install":
                         if( args.Length < 4 )
-                            throw new MyException( "Invalid Arguments" );
+                            throw new UsageException( "Invalid Arguments" );
                         Install( args[ 1 ], args[ 2 ], args[ 3 ] );
                         break;
                     case "/uninstall":
                         if( args.Length < 2 )
-                            throw new MyException( "Invalid Arguments" );
+                            throw new UsageException( "Invalid Arguments" );
                         Uninstall( args[ 1 ] );
                         break;
                     default:
-                        throw new MyException( "Invalid Mode" );
+                        throw new UsageException( "Invalid Mode" );
                 }
-            } catch( MyException e ) {
+            } catch( UsageException e ) {
                 Console.WriteLine( e.Message );
             } catch( Exception e ) {
                 Console.WriteLine( e.Message );
