@@ -241,9 +241,7 @@ namespace LanveZa
           targetUrl = sr.ReadLine();
         }
 
-        string versionstring = "";
-
-        versionstring = Util.GetVersionStringFromFile(Path.Combine(exepath, Properties.Settings.Default.AppVersionFile));
+        string versionstring = Util.GetVersionStringFromFile(Path.Combine(exepath, Properties.Settings.Default.AppVersionFile));
 
         targetUrl = targetUrl.Replace(@"{version}", versionstring);
         targetUrl = targetUrl.Replace(@"{language}", culture.TwoLetterISOLanguageName);

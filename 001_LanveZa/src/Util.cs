@@ -85,8 +85,7 @@ namespace LanveZa
         {
           line = sr.ReadLine();
           var split = line.Split('.');
-          var splitlen = split.Length;
-          if (splitlen <= 2)
+          if (split.Length <= 2)
           {
             versionstring = line;
           }
