@@ -1,5 +1,5 @@
 // Stand-in for the NAS device: a small HTTPS server that answers the JSON-RPC requests that
-// 003_NASAPI sends to https://<host>/nasapi/. Its shares are the folders of one local folder;
+// NASAPI sends to https://<host>/nasapi/. Its shares are the folders of one local folder;
 // every answer is computed from the request and the settings below. Not the device's firmware.
 using System;
 using System.Collections.Generic;
